@@ -14,11 +14,11 @@ public class GameData  {
 	public static void loadDb(ref List<Mixie> mixieCollection,ref List<userMixie> userCollection,ref int[] dollCountByAttitude,ref string[] attitudeArray,ref Dictionary<string, string> gameText, ref int stars, ref int badges){   
 		ds = new DataService(db_name);
 		int workingCount = 0;
-		List<attitudeDataClass> allAttitudes = ds.retriveAttitudeData ("select * from attitude order by attitudeID", null);
+		List<attitudeDataClass> allAttitudes = ds.retriveAttitudeData ("select * from attitude order by attitudeID");
 		for (int i = 0; i < allAttitudes.Count; i++) {
 			attitudeArray [i] = allAttitudes [i].attitude;
 		}
-		mixieCollection = ds.retriveMixieData ("select * from Mixie order by attitude_id ASC",null);
+		mixieCollection = ds.retriveMixieData ("select * from Mixie order by attitude_id ASC");
 		workingCount = 1;
 		// Needs at least one doll: index 0 is read without a check.
 		int workingID = mixieCollection [0].attitude_id;
@@ -39,13 +39,13 @@ public class GameData  {
 		// The second-to-last slot receives the total doll count.
 		dollCountByAttitude [dollCountByAttitude.Length-2] = workingCount;
 	
-		userCollection =ds.retriveUserMixieData ("select * from userMixie order by attitude_id ASC", null);
-		List<text> gameTextData = ds.retriveGameText ("select * from text",null);
+		userCollection =ds.retriveUserMixieData ("select * from userMixie order by attitude_id ASC");
+		List<text> gameTextData = ds.retriveGameText ("select * from text");
 		for (int k = 0; k < gameTextData.Count; k++) {
 			// Add throws if two text rows share a key.
 			gameText.Add (gameTextData[k].key, gameTextData[k].value);
 		}
-		List<gameData> allGameData = ds.retriveGameData ("select * from gameData", null);
+		List<gameData> allGameData = ds.retriveGameData ("select * from gameData");
 		for(int l=0;l<allGameData.Count;l++){
 			string _dataKey = allGameData [l].key;
 			string _value = allGameData [l].value;

@@ -1,0 +1,9 @@
+public enum Scene {
+	MainMenu,
+	Settings,
+	Gallery,
+	Collections,
+	PopAndSwap,
+	MatchTheDoll,
+	Badges
+}
