@@ -172,6 +172,7 @@ public class Host
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				if (c is Text t && t.text != "") parts.Add("\"" + t.text + "\"");
+				if (c is Text tc && !tc.color.Equals(new Color(1, 1, 1, 1))) parts.Add("colour " + tc.color);
 				if (c is TMPro.TextMeshProUGUI tmp && tmp.text != "") parts.Add("\"" + tmp.text + "\"");
 				if (c is Image i && i.sprite != null) parts.Add("sprite " + i.sprite.name + (i.enabled ? "" : " (hidden)"));
 				if (c is Button b && !b.interactable) parts.Add("not interactable");

@@ -220,6 +220,9 @@ public static class Scenes
 		menu._prevBtn.transform.SetParent(menu._eula.transform);
 		menu._nextBtn.transform.SetParent(menu._eula.transform);
 		foreach (int id in new[] { 1, 2, 6 }) link(menu._privacy, id);
+		FadeIn fade = menu._privacy.AddComponent<FadeIn>();
+		fade._canvasGroup = menu._privacy.AddComponent<CanvasGroup>();
+		fade._canvasGroup.alpha = 0;
 
 		Eula eula = script<Eula>("Eula", menu._eula.transform);
 		eula._pages = many("Page", eula.transform, 2, true);

@@ -33,7 +33,7 @@ public class FadeIn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (_canvasGroup != null && _canvasGroup.alpha < 1.0f) {
-			_canvasGroup.alpha = Mathf.Lerp (0.0f, 1.0f, fadespeed * Time.deltaTime);
+			_canvasGroup.alpha = Mathf.Lerp (0.0f, 1.0f, _canvasGroup.alpha + fadespeed * Time.deltaTime);
 		} else {
 			if (_canvasGroup != null) {
 				_canvasGroup.alpha = 1.0f;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using SQLite;
 using UnityEngine;
 using Xunit;
@@ -29,6 +30,42 @@ public class Play : IDisposable
 		run(answers.Split(", "));
 		run("wait 5");
 		return this;
+	}
+
+	/// <summary>The menu, past the first run's tutorial.</summary>
+	public Play toMenuPastTutorial()
+	{
+		toMenu();
+		run("send Menu onButtonPressed 1", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9");
+		return this;
+	}
+
+	/// <summary>Enters the number words the open parental gate shows, or other numbers.</summary>
+	public void answerGate(bool right = true)
+	{
+		string[] words = text("ParentalGate(Clone)/textToEnter").Split(' ');
+		foreach (string word in words)
+		{
+			int number = Enumerable.Range(1, 8).First(n => Main.getInstnace().getText(n.ToString()) == word);
+			run("send ParentalGate onNumberPressed " + (right ? number : number % 8 + 1));
+		}
+		run("send ParentalGate onButtonPressed 1", "wait 0.5");
+	}
+
+	/// <summary>The text of the active object whose path ends so.</summary>
+	public string text(string pathEnd)
+	{
+		return find(pathEnd).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
+	public GameObject find(string pathEnd)
+	{
+		return Host.all().First(go => Host.path(go).EndsWith(pathEnd));
+	}
+
+	public bool shown(string pathEnd)
+	{
+		return Host.all().Any(go => Host.path(go).EndsWith(pathEnd));
 	}
 
 	public void run(params string[] lines)
