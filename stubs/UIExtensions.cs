@@ -3,18 +3,18 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI.Extensions
 {
-	/// <summary>Pages are the children of its content, its first child.</summary>
+	/// <summary>Pages are the children of its content, its first child; only the current page is in view.</summary>
 	public class HorizontalScrollSnap : MonoBehaviour
 	{
 		int _currentScreen;
-
-		int pageCount { get { return transform.GetChild(0).childCount; } }
 
 		public int CurrentScreen() { return _currentScreen; }
 
 		public void setCurrentScreen(int screenIndex)
 		{
-			_currentScreen = (int)Mathf.Clamp(screenIndex, 0, pageCount - 1);
+			Transform content = transform.GetChild(0);
+			_currentScreen = (int)Mathf.Clamp(screenIndex, 0, Mathf.Max(content.childCount - 1, 0));
+			for (int i = 0; i < content.childCount; i++) content.GetChild(i).gameObject.SetActive(i == _currentScreen);
 		}
 
 		public void updateLayout() { setCurrentScreen(_currentScreen); }
