@@ -141,14 +141,20 @@ public class Host
 		frames(1);
 	}
 
-	/// <summary>touch PHASE X Y [PHASE X Y]: one finger, or two.</summary>
-	static IEnumerable<Touch> touchesFrom(string[] words)
+	Touch[] _lastTouches = new Touch[0];
+
+	/// <summary>touch PHASE X Y [PHASE X Y]: one finger, or two; each moved by its distance from its last touch.</summary>
+	IEnumerable<Touch> touchesFrom(string[] words)
 	{
+		var touches = new List<Touch>();
 		for (int i = 0; i + 2 < words.Length; i += 3)
 		{
-			TouchPhase phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), words[i], true);
-			yield return new Touch { phase = phase, position = new Vector2(float.Parse(words[i + 1], CultureInfo.InvariantCulture), float.Parse(words[i + 2], CultureInfo.InvariantCulture)) };
+			Touch touch = new Touch { phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), words[i], true) };
+			touch.position = new Vector2(float.Parse(words[i + 1], CultureInfo.InvariantCulture), float.Parse(words[i + 2], CultureInfo.InvariantCulture));
+			if (touch.phase != TouchPhase.Began && touches.Count < _lastTouches.Length) touch.deltaPosition = touch.position - _lastTouches[touches.Count].position;
+			touches.Add(touch);
 		}
+		return _lastTouches = touches.ToArray();
 	}
 
 	/// <summary>What a scene button's or an animation event's call does.</summary>
