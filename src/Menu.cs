@@ -54,7 +54,8 @@ public class Menu:MonoBehaviour
 
 		~Menu()
 		{
-				_sharedInstance = null;
+				if (_sharedInstance == this)
+						_sharedInstance = null;
 		}
 
 		// Use this for initialization

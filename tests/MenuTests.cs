@@ -68,6 +68,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void SettingsStillOpenAfterAnOldMenuIsCollected()
+	{
+		using (Play play = new Play().toMenuPastTutorial())
+		{
+			play.run("send Menu onButtonPressed 2", "wait 0.1", "send Collection onButtonPressed 2", "wait 0.1");
+			System.GC.Collect();
+			System.GC.WaitForPendingFinalizers();
+			play.run("send Menu onButtonPressed 6");
+			play.answerGate();
+			Assert.True(play.shown("Menu/settings"));
+		}
+	}
+
+	[Fact]
 	public void VolumeIsSavedAcrossARestart()
 	{
 		using (Play play = new Play().toMenuPastTutorial())
