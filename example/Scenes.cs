@@ -164,6 +164,17 @@ public static class Scenes
 		return view;
 	}
 
+	/// <summary>The three looping reels of hair, body and outfit, about three cells in view, and their cell prefabs.</summary>
+	static void partReels(Component controller, Transform parent)
+	{
+		set(controller, "_hairScroller", scroller("HairScroller", parent, true, 3 * 260));
+		set(controller, "_bodyScroller", scroller("BodyScroller", parent, true, 3 * 280));
+		set(controller, "_outfitScroller", scroller("OutfitScroller", parent, true, 3 * 210));
+		set(controller, "hairCellPrefab", partPrefab<HairCellView>("HairCellView"));
+		set(controller, "bodyCellPrefab", partPrefab<BodyCellView>("BodyCellView"));
+		set(controller, "outfitCellPrefab", partPrefab<OutfitCellView>("OutfitCellView"));
+	}
+
 	// ---------- scene 0: start ----------
 
 	static void buildStart()
@@ -347,15 +358,10 @@ public static class Scenes
 		GameObject reels = add("Reels", maker.transform);
 		ScrollerController sc = script<ScrollerController>("ScrollerController", p.transform);
 		sc._popSwap = p;
-		sc._hairScroller = scroller("HairScroller", reels.transform, true, 3 * 260);
-		sc._bodyScroller = scroller("BodyScroller", reels.transform, true, 3 * 280);
-		sc._outfitScroller = scroller("OutfitScroller", reels.transform, true, 3 * 210);
+		partReels(sc, reels.transform);
 		sc._hairFilterScroller = scroller("HairFilterScroller", reels.transform, false, 8 * 70);
 		sc._bodyFilterScroller = scroller("BodyFilterScroller", reels.transform, false, 8 * 70);
 		sc._outfitFilterScroller = scroller("OutfitFilterScroller", reels.transform, false, 8 * 70);
-		sc.hairCellPrefab = partPrefab<HairCellView>("HairCellView");
-		sc.bodyCellPrefab = partPrefab<BodyCellView>("BodyCellView");
-		sc.outfitCellPrefab = partPrefab<OutfitCellView>("OutfitCellView");
 		GameObject textCell = prefab("TextCellView");
 		TextCellView textView = textCell.AddComponent<TextCellView>();
 		textCell.AddComponent<Button>();
@@ -435,12 +441,7 @@ public static class Scenes
 		set(m, "_createDollParentObject", maker);
 		GameObject reels = add("Reels", maker.transform);
 		MatchUpScrollController sc = script<MatchUpScrollController>("MatchUpScrollController", m.transform);
-		sc._hairScroller = scroller("HairScroller", reels.transform, true, 3 * 260);
-		sc._bodyScroller = scroller("BodyScroller", reels.transform, true, 3 * 280);
-		sc._outfitScroller = scroller("OutfitScroller", reels.transform, true, 3 * 210);
-		sc.hairCellPrefab = partPrefab<HairCellView>("HairCellView");
-		sc.bodyCellPrefab = partPrefab<BodyCellView>("BodyCellView");
-		sc.outfitCellPrefab = partPrefab<OutfitCellView>("OutfitCellView");
+		partReels(sc, reels.transform);
 		sc._imageScrollerPositions = new Vector3[3];
 		fill(sc);
 		set(m, "_scrollController", sc);

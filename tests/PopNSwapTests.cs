@@ -166,7 +166,7 @@ public class PopNSwapTests
 			play.run("photo 2560 1440", "send PopNSwap onButtonPressed 10");
 			Transform doll = play.find("SelfieDollPanel/selfieDollObject").transform;
 			play.run("send PopNSwap rotationButtonHeld 1", "wait 0.1");
-			Assert.True(doll.localRotation.eulerZ > 10);
+			Assert.True(doll.localRotation.z > 0.1f);
 			play.run("send PopNSwap rotationButtonReleased");
 			Quaternion turned = doll.localRotation;
 			play.run("wait 0.1");
