@@ -182,7 +182,7 @@ public class Host
 				if (c is TMPro.TextMeshProUGUI tmp && tmp.text != "") parts.Add("\"" + tmp.text + "\"");
 				if (c is Image i && i.sprite != null) parts.Add("sprite " + i.sprite.name + (i.enabled ? "" : " (hidden)"));
 				if (c is Button b && !b.interactable) parts.Add("not interactable");
-				if (c is Animator a) parts.Add("animator " + string.Join(", ", a.triggers.Concat(a.bools.Where(p => p.Value).Select(p => p.Key + "=true"))));
+				if (c is Animator a && a.triggers.Count + a.bools.Count > 0) parts.Add("animator " + string.Join(", ", a.triggers.Concat(a.bools.Select(p => p.Key + "=" + p.Value))));
 				if (c is AudioSource s && s.isPlaying) parts.Add("playing at volume " + s.volume.ToString(CultureInfo.InvariantCulture));
 				if (c is Slider sl) parts.Add("value " + sl.value.ToString(CultureInfo.InvariantCulture));
 				if (c is InputField f) parts.Add("input \"" + f.text + "\"");

@@ -9,7 +9,7 @@ public enum AN_ManifestPermission { WRITE_EXTERNAL_STORAGE, CAMERA }
 
 public enum AN_PermissionState { PERMISSION_GRANTED, PERMISSION_STATE_GRANTED = PERMISSION_GRANTED, PERMISSION_DENIED }
 
-public enum AndroidDialogResult { YES, NO, CLOSED }
+public enum AndroidDialogResult { YES, NO }
 
 public enum AndroidDialogTheme { ThemeDeviceDefaultDark }
 

@@ -15,7 +15,7 @@ namespace GAF.Core
 	{
 		readonly List<KeyValuePair<int, Action<GAFInternal.Core.GAFBaseClip>>> _triggers = new List<KeyValuePair<int, Action<GAFInternal.Core.GAFBaseClip>>>();
 		bool _playing;
-		public int currentFrame;
+		int _currentFrame;
 
 		public void addTrigger(Action<GAFInternal.Core.GAFBaseClip> callback, int frame)
 		{
@@ -27,9 +27,9 @@ namespace GAF.Core
 		void Update()
 		{
 			if (!_playing) return;
-			currentFrame++;
+			_currentFrame++;
 			foreach (var trigger in _triggers.ToArray())
-				if (trigger.Key == currentFrame) trigger.Value(this);
+				if (trigger.Key == _currentFrame) trigger.Value(this);
 		}
 	}
 }

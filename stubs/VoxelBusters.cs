@@ -9,7 +9,7 @@ namespace VoxelBusters.NativePlugins
 {
 	public enum eImageSource { IMAGE_SOURCE_PHOTO_LIBRARY, IMAGE_SOURCE_CAMERA }
 
-	public enum ePickImageFinishReason { SUCCESS, CANCELLED, FAILED }
+	public enum ePickImageFinishReason { SUCCESS, CANCELLED }
 
 	public static class NPBinding
 	{
