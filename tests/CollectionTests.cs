@@ -145,6 +145,8 @@ public class CollectionTests
 			Assert.Equal("dolls/body_2", play.find(Page + "/Doll 1/UserDoll(Clone)/Body").GetComponent<Image>().sprite.name);
 			Assert.Equal("Brave", play.text(Page + "/Doll 1/Personality"));
 			Assert.Equal("Ann", play.text(Page + "/Doll 1/NameBanner/DollName"));
+			play.run("tap " + Page + "/Doll 1");
+			Assert.False(play.shown("DollNameText"));
 		}
 	}
 
@@ -160,6 +162,9 @@ public class CollectionTests
 			play.run("tap " + Page + "/Doll 1");
 			Assert.Equal("Tap and hold a doll, then drop it on Have it.", play.text("TapAndHoldTutorial/TutorialText"));
 			Assert.Equal("0", play.value("tapAndHold"));
+			play.run("send Collection hideDollBio", "tap " + Page + "/Doll 1");
+			Assert.Equal("Don't want it", play.text("DollBioBlue/DontWantItButton/Text"));
+			Assert.False(play.shown("DollBioBlue/HaveItButton"));
 			play.run("send Collection hideDollBio", "hold " + Page + "/Doll 1", "touch stationary 100 100");
 			if (onHaveIt) play.run("trigger Canvas/Collection/haveItHighlighted enter");
 			Assert.Equal(onHaveIt, play.shown("haveItHighlighted/HaveItText"));
