@@ -116,9 +116,13 @@ public static class Scenes
 		return component;
 	}
 
-	static Canvas canvas(string name)
+	/// <summary>A scene's canvas with its script, and the script's Animator, on an object of the script's name.</summary>
+	static T sceneScript<T>(out Canvas canvas) where T : Component
 	{
-		return add<Canvas>(name, null);
+		canvas = add<Canvas>("Canvas", null);
+		T script = script<T>(typeof(T).Name, canvas.transform);
+		script.gameObject.AddComponent<Animator>();
+		return script;
 	}
 
 	static void badgeImages(Component script)
@@ -198,11 +202,8 @@ public static class Scenes
 
 	static void buildMenu()
 	{
-		Canvas canvas = Scenes.canvas("Canvas");
+		Menu menu = sceneScript<Menu>(out Canvas canvas);
 		canvas.gameObject.AddComponent<CanvasReference>();
-
-		Menu menu = script<Menu>("Menu", canvas.transform);
-		menu.gameObject.AddComponent<Animator>();
 		menu._canvas = canvas.gameObject;
 		menu._scrollerPosition = new[] { new Vector3(0, 0, 0), new Vector3(2000, 0, 0) };
 		fill(menu);
@@ -282,9 +283,7 @@ public static class Scenes
 
 	static void buildCollection()
 	{
-		Canvas canvas = Scenes.canvas("Canvas");
-		Collection c = script<Collection>("Collection", canvas.transform);
-		c.gameObject.AddComponent<Animator>();
+		Collection c = sceneScript<Collection>(out Canvas canvas);
 		c._myCanvas = canvas;
 
 		c._scrollContent = add("ScrollContent", c.transform, false);
@@ -345,10 +344,8 @@ public static class Scenes
 
 	static void buildPopNSwap()
 	{
-		Canvas canvas = Scenes.canvas("Canvas");
+		PopNSwap p = sceneScript<PopNSwap>(out Canvas canvas);
 		canvas.gameObject.AddComponent<AudioSource>();
-		PopNSwap p = script<PopNSwap>("PopNSwap", canvas.transform);
-		p.gameObject.AddComponent<Animator>();
 		set(p, "_canvas", canvas);
 
 		// the doll maker: three reels and their filter lists
@@ -420,10 +417,8 @@ public static class Scenes
 
 	static void buildMatchUp()
 	{
-		Canvas canvas = Scenes.canvas("Canvas");
+		MatchUp m = sceneScript<MatchUp>(out Canvas canvas);
 		canvas.gameObject.AddComponent<AudioSource>();
-		MatchUp m = script<MatchUp>("MatchUp", canvas.transform);
-		m.gameObject.AddComponent<Animator>();
 		set(m, "_canvas", canvas);
 
 		GameObject levelSelection = add("levelSelection", m.transform, false);
