@@ -127,6 +127,7 @@ public static class Scenes
 
 	static void badgeImages(Component script)
 	{
+		((Image)get(script, "_badgeBtnImage")).sprite = Resources.Load<Sprite>("badges/badge1");
 		((Image)get(script, "_badge2Image")).sprite = Resources.Load<Sprite>("badges/badge2");
 		((Image)get(script, "_badge3Image")).sprite = Resources.Load<Sprite>("badges/badge3");
 	}
@@ -214,7 +215,6 @@ public static class Scenes
 		menu._dolls.AddComponent<Animator>();
 		menu._versionLabel.gameObject.SetActive(false);
 		badgeImages(menu);
-		menu._badgeBtnImage.sprite = Resources.Load<Sprite>("badges/badge1");
 
 		// the badge intro and its start button
 		GameObject startBtn = under(menu._badgesStartBtn, menu._badgeIntro).gameObject;
@@ -312,7 +312,7 @@ public static class Scenes
 
 		c._collectionTutorial = add("CollectionTutorial", c.transform, false);
 		c._galleryTutorial = add("GalleryTutorial", c.transform, false);
-		c._collectionInformationText = many<Text>("InformationText", c._collectionTutorial.transform, 8);
+		c._collectionInformationText = many<Text>("InformationText", (Main.getInstnace().getCurrentScene() == Scene.Gallery ? c._galleryTutorial : c._collectionTutorial).transform, 8);
 		c._galleryInformationText = new Text[0];
 		c._haveItText = new[] { label(c._collectionTutorial, "HaveItText") };
 		c._wantItText = new[] { label(c._collectionTutorial, "WantItText") };
@@ -392,7 +392,7 @@ public static class Scenes
 		foreach (string name in new[] { "_yesBtn", "_noBtn" })
 			label((GameObject)get(p, name));
 		GameObject confirm = (GameObject)get(p, "_personalityConfirmBtn");
-		confirm.AddComponent<Button>();
+		confirm.AddComponent<Button>().interactable = false;
 		confirm.transform.SetParent(((GameObject)get(p, "_personalitySelectObject")).transform);
 		confirm.SetActive(true);
 		((InputField)get(p, "_nameInputField")).onValueChanged.AddListener(s => p.inputFieldDidChange());
@@ -402,7 +402,9 @@ public static class Scenes
 		((Text)get(p, "_newStarText")).gameObject.SetActive(false);
 		p._userPhoto.SetActive(false);
 		p._userPhoto.AddComponent<Image>();
-		foreach (string shown in new[] { "_tutorialObject", "_popSwapTitle", "_yesBtn", "_noBtn" })
+		foreach (string name in new[] { "_allSetBtn", "_cancelBtn" })
+			((GameObject)get(p, name)).transform.SetParent(((GameObject)get(p, "_savePicObject")).transform);
+		foreach (string shown in new[] { "_tutorialObject", "_popSwapTitle", "_yesBtn", "_noBtn", "_allSetBtn", "_cancelBtn" })
 			((GameObject)get(p, shown)).SetActive(true);
 		GameObject startBtn = add("StartButton", ((GameObject)get(p, "_tutorialObject")).transform);
 		startBtn.AddComponent<AudioSource>();

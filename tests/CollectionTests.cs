@@ -135,8 +135,9 @@ public class CollectionTests
 		{
 			Main.getInstnace().updateMixieCollection(1, 0, "Dolly 5");
 			Main.getInstnace().insertUserDoll(new Mixie { name = "Ann", attitude = "Brave", attitude_id = 6, hair_id = "dolls/hair_1", body_id = "dolls/body_2", outfit_id = "dolls/outfit_3" });
-			play.run("send Menu onButtonPressed 1", "wait 0.1", "send Collection displayDolls 0", "wait 0.1");
-			play.run("tap " + Page + "/Doll 1");
+			play.run("send Menu onButtonPressed 1", "wait 0.1", "send Collection displayDolls 0", "wait 0.1", "send Collection showTutorial");
+			Assert.Equal("Ultra special dolls are the rarest.", play.text("GalleryTutorial/InformationText 6"));
+			play.run("send Collection hideTutorial", "tap " + Page + "/Doll 1");
 			Assert.Equal("Don't have it", play.text("DollBioYellow/DontWantItButton/Text"));
 			play.run("send Collection addDollToCategory 3", "wait 0.1");
 			Assert.Equal(0, doll("Dolly 5").haveIt);

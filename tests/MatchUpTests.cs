@@ -157,6 +157,7 @@ public class MatchUpTests
 	}
 
 	[Theory]
+	[InlineData(1, "badges/badge1")]
 	[InlineData(4, "badges/badge2")]
 	[InlineData(7, "badges/badge3")]
 	public void BadgeButtonsFollowTheBadgesInEveryScene(int badges, string art)

@@ -164,6 +164,7 @@ public class PopNSwapTests
 			play.run("send PopNSwap takeSelfieScreen", "send PopNSwap onButtonPressed 8", "photo none", "send PopNSwap onButtonPressed 10");
 			Assert.False(play.shown("PopNSwap/savePicObject"));
 			play.run("photo 2560 1440", "send PopNSwap onButtonPressed 10");
+			Assert.True(play.shown("savePicObject/allSetBtn") && play.shown("savePicObject/cancelBtn"));
 			Transform doll = play.find("SelfieDollPanel/selfieDollObject").transform;
 			play.run("send PopNSwap rotationButtonHeld 1", "wait 0.1");
 			Assert.True(doll.localRotation.z > 0.1f);
