@@ -81,8 +81,18 @@ public class Host
 				break;
 			case "tap":
 				EventSystem.current.currentSelectedGameObject = at(rest);
-				at(rest).GetComponent<Button>().onClick.Invoke();
+				if (at(rest).GetComponent<Button>().interactable) at(rest).GetComponent<Button>().onClick.Invoke();
+				else Console.WriteLine("not interactable: " + rest);
 				break;
+			case "pointer":
+				{
+					int cut = rest.LastIndexOf(' ');
+					string phase = char.ToUpper(rest[cut + 1]) + rest.Substring(cut + 2);
+					foreach (Component c in at(rest.Substring(0, cut)).GetComponents<Component>())
+						if (c.GetType().GetInterface("IPointer" + phase + "Handler") != null)
+							c.GetType().GetMethod("OnPointer" + phase).Invoke(c, new object[] { new PointerEventData() });
+					break;
+				}
 			case "hold":
 				EventSystem.current.currentSelectedGameObject = at(rest);
 				at(rest).GetComponent<LongPressEventTrigger>().onLongPress.Invoke();

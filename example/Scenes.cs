@@ -289,7 +289,7 @@ public static class Scenes
 		c._scrollContent = add("ScrollContent", c.transform, false);
 		add("Content", c._scrollContent.transform);
 		c._scrollContent.AddComponent<ScrollRect>();
-		c._scrollContent.AddComponent<HorizontalScrollSnap>();
+		HorizontalScrollSnap snap = c._scrollContent.AddComponent<HorizontalScrollSnap>();
 
 		c._dollBioBlueObject = bio("DollBioBlue", c.transform);
 		c._dollBioPinkObject = bio("DollBioPink", c.transform);
@@ -325,6 +325,9 @@ public static class Scenes
 			sound.SetActive(true);
 			sound.AddComponent<AudioSource>();
 		}
+		snap.NextButton = c._nextBtn;
+		snap.PrevButton = c._previousBtn;
+		foreach (GameObject pageButton in new[] { c._nextBtn, c._previousBtn }) pageButton.AddComponent<Button>();
 		c._dollToMoveImage.gameObject.SetActive(false);
 		c._versionLabel.gameObject.SetActive(false);
 		c._goToCollectionText.transform.SetParent(c._goToCollectionPopUp.transform);

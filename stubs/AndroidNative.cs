@@ -1,8 +1,10 @@
 // Stand-in for the Android native plug-in (a device, not rebuilt): the storage and camera permissions
-// and the system dialogs. Dialogs and permission requests wait for the host's answer; grants last
-// the run.
+// and the system dialogs. Dialogs and permission requests wait for the host's answer; grants are kept
+// in the save folder, as a device keeps an app's grants.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public enum AN_ManifestPermission { WRITE_EXTERNAL_STORAGE, CAMERA }
@@ -25,12 +27,15 @@ public class AN_GrantPermissionsResult
 
 public class PermissionsManager
 {
-	static readonly HashSet<AN_ManifestPermission> _granted = new HashSet<AN_ManifestPermission>();
+	static string grantsFile { get { return Path.Combine(Application.persistentDataPath, "permissions.txt"); } }
 	static AN_ManifestPermission[] _requested;
 	public static readonly PermissionsManager Instance = new PermissionsManager();
 	public static event Action<AN_GrantPermissionsResult> ActionPermissionsRequestCompleted;
 
-	public static bool IsPermissionGranted(AN_ManifestPermission permission) { return _granted.Contains(permission); }
+	public static bool IsPermissionGranted(AN_ManifestPermission permission)
+	{
+		return File.Exists(grantsFile) && File.ReadAllLines(grantsFile).Contains(permission.ToString());
+	}
 
 	public void RequestPermissions(AN_ManifestPermission[] permissions)
 	{
@@ -45,7 +50,7 @@ public class PermissionsManager
 		AN_GrantPermissionsResult result = new AN_GrantPermissionsResult();
 		foreach (AN_ManifestPermission p in _requested)
 		{
-			if (grant) _granted.Add(p);
+			if (grant) File.AppendAllLines(grantsFile, new[] { p.ToString() });
 			result.RequestedPermissionsState[p] = grant ? AN_PermissionState.PERMISSION_GRANTED : AN_PermissionState.PERMISSION_DENIED;
 		}
 		_requested = null;
@@ -53,7 +58,7 @@ public class PermissionsManager
 		return true;
 	}
 
-	public static void reset() { _granted.Clear(); _requested = null; ActionPermissionsRequestCompleted = null; AndroidDialog._open = null; }
+	public static void reset() { _requested = null; ActionPermissionsRequestCompleted = null; AndroidDialog._open = null; }
 }
 
 public class AndroidDialog

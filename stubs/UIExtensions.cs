@@ -3,10 +3,18 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI.Extensions
 {
-	/// <summary>Pages are the children of its content, its first child; only the current page is in view.</summary>
+	/// <summary>Pages are the children of its content, its first child; only the current page is in view.
+	/// Its next and previous buttons turn a page.</summary>
 	public class HorizontalScrollSnap : MonoBehaviour
 	{
 		int _currentScreen;
+		public GameObject NextButton, PrevButton;
+
+		void Start()
+		{
+			NextButton.GetComponent<Button>().onClick.AddListener(() => setCurrentScreen(_currentScreen + 1));
+			PrevButton.GetComponent<Button>().onClick.AddListener(() => setCurrentScreen(_currentScreen - 1));
+		}
 
 		public int CurrentScreen() { return _currentScreen; }
 

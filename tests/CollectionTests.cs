@@ -30,7 +30,9 @@ public class CollectionTests
 			Assert.Equal(6, pages());
 			Assert.Equal("Dolly 2", play.text(Page + "/Doll 2/NameBanner/DollName"));
 			Assert.Equal("banners/banner3", play.find(Page + "/Doll 2/NameBanner").GetComponent<Image>().sprite.name);
-			play.run("send HorizontalScrollSnap setCurrentScreen 5", "wait 0.1");
+			play.run("tap Canvas/Collection/previousBtn", "tap Canvas/Collection/nextBtn");
+			Assert.Equal("Dolly 9", play.text(Page + "/Doll 1/NameBanner/DollName"));
+			for (int i = 0; i < 5; i++) play.run("tap Canvas/Collection/nextBtn");
 			Assert.Equal(5, dollsOnPage());
 			Assert.Equal("Dolly 41", play.text(Page + "/Doll 1/NameBanner/DollName"));
 			play.run("send Collection displayDolls 3", "wait 0.1");

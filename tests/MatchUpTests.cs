@@ -47,6 +47,8 @@ public class MatchUpTests
 			Assert.Equal(level == 3, play.find("levelBtns/hardButton").GetComponent<Button>().interactable);
 			Assert.Equal(text != null, play.shown("levelProgressionPanel"));
 			if (text != null) Assert.Equal(text, play.text("levelProgressionPanel/levelProgressionText"));
+			play.run("tap Canvas/MatchUp/levelSelection/levelBtns/mediumButton");
+			Assert.Equal(mediumOpen, play.shown("MatchUp/timer"));
 		}
 	}
 

@@ -168,13 +168,13 @@ public class MenuTests
 	{
 		using (Play play = new Play().toMenuPastTutorial())
 		{
-			play.run("key escape", "send ButtonTextHighlight OnPointerDown");
-			Text yes = play.find("YesButton/yesBtnText").GetComponent<Text>();
-			Assert.Equal(new Color(1, 1, 1, 1), yes.color);
-			play.run("send ButtonTextHighlight OnPointerExit");
-			Assert.Equal(new Color(230f / 255f, 3f / 255f, 90f / 255f, 1), yes.color);
-			play.run("send ButtonTextHighlight OnPointerEnter");
-			Assert.Equal(new Color(1, 1, 1, 1), yes.color);
+			play.run("key escape", "pointer Canvas/Menu/quitPopUp/NoButton down");
+			Text no = play.find("NoButton/noBtnText").GetComponent<Text>();
+			Assert.Equal(new Color(1, 1, 1, 1), no.color);
+			play.run("pointer Canvas/Menu/quitPopUp/NoButton exit");
+			Assert.Equal(new Color(230f / 255f, 3f / 255f, 90f / 255f, 1), no.color);
+			play.run("pointer Canvas/Menu/quitPopUp/NoButton enter");
+			Assert.Equal(new Color(1, 1, 1, 1), no.color);
 
 			Host.find<Menu>()._settings.SetActive(true);
 			play.run("send Menu onButtonPressed 11");

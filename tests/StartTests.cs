@@ -91,6 +91,9 @@ public class StartTests
 			play.toMenu(answers);
 			Assert.Equal(scene, Engine.currentScene);
 			Assert.Equal(scene == 1, play.printed.Contains("custom callback fired!!!!!!!!"));
+			play.start();
+			play.run("wait 5");
+			Assert.Equal(answers.EndsWith("grant"), Engine.currentScene == 1);
 		}
 	}
 
