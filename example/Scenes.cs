@@ -120,6 +120,7 @@ public static class Scenes
 	static T sceneScript<T>(out Canvas canvas) where T : Component
 	{
 		canvas = add<Canvas>("Canvas", null);
+		canvas.transform.position = new Vector3(480, 320, 0);
 		T script = script<T>(typeof(T).Name, canvas.transform);
 		script.gameObject.AddComponent<Animator>();
 		return script;
@@ -312,8 +313,8 @@ public static class Scenes
 
 		c._collectionTutorial = add("CollectionTutorial", c.transform, false);
 		c._galleryTutorial = add("GalleryTutorial", c.transform, false);
-		c._collectionInformationText = many<Text>("InformationText", (Main.getInstnace().getCurrentScene() == Scene.Gallery ? c._galleryTutorial : c._collectionTutorial).transform, 8);
-		c._galleryInformationText = new Text[0];
+		c._collectionInformationText = many<Text>("InformationText", c._collectionTutorial.transform, 8);
+		c._galleryInformationText = many<Text>("InformationText", c._galleryTutorial.transform, 6);
 		c._haveItText = new[] { label(c._collectionTutorial, "HaveItText") };
 		c._wantItText = new[] { label(c._collectionTutorial, "WantItText") };
 		c._tapAndHoldTutorial = add("TapAndHoldTutorial", c.transform, false);

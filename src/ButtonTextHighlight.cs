@@ -28,6 +28,7 @@ public class ButtonTextHighlight : MonoBehaviour, IPointerDownHandler, IPointerU
 	public void OnPointerUp(PointerEventData data)
 	{
 
+		_textToHighlight.color = _originalColor;
 		_updateOnEnter = false;
 		
 	}

@@ -758,7 +758,7 @@ public class Collection : MonoBehaviour
         _dollToMoveImage.sprite = EventSystem.current.currentSelectedGameObject.transform.GetComponent<Image>().sprite;
 
         // Start the drag position
-        _dollToMoveImage.transform.position = _myCanvas.transform.TransformPoint(currentDollCollection.transform.position);
+        _dollToMoveImage.transform.position = currentDollCollection.transform.position;
         _dollToMoveImage.transform.position = new Vector3(_dollToMoveImage.transform.position.x, _dollToMoveImage.transform.position.y, 0f);
 
         _dollToMoveImage.gameObject.SetActive(true);
@@ -841,7 +841,7 @@ public class Collection : MonoBehaviour
         {
             // TOUCH MOVES - TOUCH IMAGE FOLLOWING
             Touch touchStationary = Input.GetTouch(0);
-            if (touchStationary.phase == TouchPhase.Stationary && _buttonLongPress)
+            if ((touchStationary.phase == TouchPhase.Stationary || touchStationary.phase == TouchPhase.Moved) && _buttonLongPress)
             {
                 // GET MOUSE POSIITON - IMAGE FOLLOWS MOUSE
                 Vector2 pos;
@@ -936,12 +936,12 @@ public class Collection : MonoBehaviour
             Main.getInstnace().setShowGalleryInformation(false);
 
             // DONT LOAD EVERYTIME - REPEAT FROM N TO M IN DATA COLLECTION = [0] = HAVE_IT .... LIKE CLASSI ASP.NET
-            _collectionInformationText[0].text = Main.getInstnace().getText("everyday");
-            _collectionInformationText[1].text = Main.getInstnace().getText("everyday_desc");
-            _collectionInformationText[2].text = Main.getInstnace().getText("special");
-            _collectionInformationText[3].text = Main.getInstnace().getText("special_desc");
-            _collectionInformationText[4].text = Main.getInstnace().getText("ultraSpecial");
-            _collectionInformationText[5].text = Main.getInstnace().getText("ultraSpecial_desc");
+            _galleryInformationText[0].text = Main.getInstnace().getText("everyday");
+            _galleryInformationText[1].text = Main.getInstnace().getText("everyday_desc");
+            _galleryInformationText[2].text = Main.getInstnace().getText("special");
+            _galleryInformationText[3].text = Main.getInstnace().getText("special_desc");
+            _galleryInformationText[4].text = Main.getInstnace().getText("ultraSpecial");
+            _galleryInformationText[5].text = Main.getInstnace().getText("ultraSpecial_desc");
 
             // CLOSE DOLL BIO ALSO 19 FEB 16w
             _currentDollBioObject = null;

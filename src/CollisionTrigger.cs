@@ -9,6 +9,7 @@ public class CollisionTrigger : MonoBehaviour {
 	public GameObject _text;
 	public Image _image;
 	public bool _changeCategory;
+	private int _overlapCount;
 	// Use this for initialization
 	void Start () {
 		// The Image on this GameObject replaces any Image assigned in the inspector.
@@ -22,12 +23,15 @@ public class CollisionTrigger : MonoBehaviour {
 
 	private void OnTriggerEnter2D(Collider2D other)
 	{
+		_overlapCount++;
 		_image.enabled = true;
 		_text.SetActive (true);
 		_changeCategory = true;
 	}
 	private void OnTriggerExit2D(Collider2D other)
 	{
+		if (--_overlapCount > 0)
+			return;
 		_image.enabled = false;
 		_text.SetActive (false);
 		_changeCategory = false;

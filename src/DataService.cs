@@ -31,9 +31,9 @@ public class DataService
 		// check if file exists in Application.persistentDataPath,   
 		var filepath = string.Format("{0}/{1}", Application.persistentDataPath, DatabaseName);
 
-		// Copy only when no file exists yet. Later runs keep their saved changes, and a newer
-		// bundled database never replaces an existing copy.
-		if (!File.Exists(filepath))
+		// Copy only when no file, or only an empty one, exists yet. Later runs keep their saved
+		// changes, and a newer bundled database never replaces an existing copy.
+		if (!File.Exists(filepath) || new FileInfo(filepath).Length == 0)
 		{
 
 			Debug.Log("Database not in Persistent path");

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// Removes itself once the canvas group's alpha reaches 1, or on its first Update when no canvas
-/// group is set.
+/// Removes itself once the canvas group's alpha reaches 1, or on its first Update, with the sprite's
+/// and image's colours restored, when no canvas group is set.
 /// </summary>
 public class FadeIn : MonoBehaviour {
 
@@ -35,6 +35,7 @@ public class FadeIn : MonoBehaviour {
 		if (_canvasGroup != null && _canvasGroup.alpha < 1.0f) {
 			_canvasGroup.alpha = Mathf.Lerp (0.0f, 1.0f, _canvasGroup.alpha + fadespeed * Time.deltaTime);
 		} else {
+			fadeIn ();
 			if (_canvasGroup != null) {
 				_canvasGroup.alpha = 1.0f;
 			}
@@ -50,7 +51,7 @@ public class FadeIn : MonoBehaviour {
 			_canvasGroup.alpha = Mathf.Lerp (0.0f, 1.0f, fadespeed * Time.deltaTime);
 		}
 		if (_image != null) {
-			_image.color = Color.Lerp (_spriteRenderer.color, _originalColor, fadespeed);
+			_image.color = Color.Lerp (_image.color, _originalColor, fadespeed);
 		}
 	}
 	private void removeScript()

@@ -22,6 +22,7 @@ public class GameData  {
 		workingCount = 1;
 		// Needs at least one doll: index 0 is read without a check.
 		int workingID = mixieCollection [0].attitude_id;
+		mixieCollection [0].attitude = allAttitudes [mixieCollection [0].attitude_id].attitude;
 		int arrayID = 0;
 		for (int j = 1; j < mixieCollection.Count; j++) {
 			// attitude_id is used as a list index, so attitude IDs must run from 0 in the order

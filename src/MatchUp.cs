@@ -658,6 +658,8 @@ public class MatchUp : MonoBehaviour
         _readyBtn.SetActive(true);
         _readyBtn.GetComponent<Button>().interactable = true;
         _doneBtn.GetComponent<Button>().interactable = true;
+
+        _currentProgress = 1;
       } else if (_currentDollBioObject != null) {//matchup game correct
         _matchUpWrongBtn.SetActive(false);
         _currentDollBioObject.SetActive(false);

@@ -157,10 +157,10 @@ public class MatchUpScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 		int hole = rando.Next(1, _hairData.Count);
 		_hairScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
 		timenow = System.DateTime.Now;
-		rando = new System.Random(timenow.GetHashCode());
+		rando = new System.Random(rando.Next());
 		hole = rando.Next(1, _bodyData.Count);
 		_bodyScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
-		rando = new System.Random(System.DateTime.Now.GetHashCode());
+		rando = new System.Random(rando.Next());
 		hole = rando.Next(1, _outfitData.Count);
 		_outfitScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
 	}//end of setScrollLocation
@@ -239,13 +239,13 @@ public class MatchUpScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 			temp -= _hairData.Count;
 		if(scroller == _hairScroller){
 			_currentHair = temp;
-			_hairAttitude = Main.getInstnace().getMixieCollection()[_currentHair].attitude_id;//getting correct Attitude
+			_hairAttitude = Main.getInstnace().getMixieCollection()[getCurrentHairId()].attitude_id;//getting correct Attitude
 		}else if(scroller == _bodyScroller){
 			_currentBody = temp;
-			_bodyAttitude = Main.getInstnace().getMixieCollection()[_currentBody].attitude_id;//getting correct Attitude
+			_bodyAttitude = Main.getInstnace().getMixieCollection()[getCurrentBodyId()].attitude_id;//getting correct Attitude
 		}else if(scroller == _outfitScroller){
 			_currentOutfit = temp;
-			_outfitAttitude = Main.getInstnace().getMixieCollection()[_currentOutfit].attitude_id;//getting correct Attitude
+			_outfitAttitude = Main.getInstnace().getMixieCollection()[getCurrentOutfitId()].attitude_id;//getting correct Attitude
 		}
 
 		if (scrolling){
@@ -281,13 +281,13 @@ public class MatchUpScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 			temp -= _hairData.Count;
 		if(scroller == _hairScroller){
 			_currentHair = temp;
-			_hairAttitude = Main.getInstnace().getMixieCollection()[_currentHair].attitude_id;//getting correct Attitude
+			_hairAttitude = Main.getInstnace().getMixieCollection()[getCurrentHairId()].attitude_id;//getting correct Attitude
 		}else if(scroller == _bodyScroller){
 			_currentBody = temp;
-			_bodyAttitude = Main.getInstnace().getMixieCollection()[_currentBody].attitude_id;//getting correct Attitude
+			_bodyAttitude = Main.getInstnace().getMixieCollection()[getCurrentBodyId()].attitude_id;//getting correct Attitude
 		}else if(scroller == _outfitScroller){
 			_currentOutfit = temp;
-			_outfitAttitude = Main.getInstnace().getMixieCollection()[_currentOutfit].attitude_id;//getting correct Attitude
+			_outfitAttitude = Main.getInstnace().getMixieCollection()[getCurrentOutfitId()].attitude_id;//getting correct Attitude
 		}
 	}//end of imageScrollerScrolled
 
@@ -307,17 +307,17 @@ public class MatchUpScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 			if(scroller == _hairScroller)
 			{
 				_currentHair = temp;
-				_hairAttitude = Main.getInstnace().getMixieCollection()[_currentHair].attitude_id;//getting correct Attitude
+				_hairAttitude = Main.getInstnace().getMixieCollection()[getCurrentHairId()].attitude_id;//getting correct Attitude
 			}
 			else if(scroller == _bodyScroller)
 			{
 				_currentBody = temp;
-				_bodyAttitude = Main.getInstnace().getMixieCollection()[_currentBody].attitude_id;//getting correct Attitude
+				_bodyAttitude = Main.getInstnace().getMixieCollection()[getCurrentBodyId()].attitude_id;//getting correct Attitude
 			}
 			else if(scroller == _outfitScroller)
 			{
 				_currentOutfit = temp;
-				_outfitAttitude = Main.getInstnace().getMixieCollection()[_currentOutfit].attitude_id;//getting correct Attitude
+				_outfitAttitude = Main.getInstnace().getMixieCollection()[getCurrentOutfitId()].attitude_id;//getting correct Attitude
 			}
 		}else{
 			playSound(1);

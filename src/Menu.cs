@@ -176,6 +176,7 @@ public class Menu:MonoBehaviour
 				case 8:
 						//show tutorial
 						GetComponent<Animator> ().SetBool ("TutorialOn", true);
+						_tutorialCount = 0;
 	
 						break;
 				case 9:

@@ -363,7 +363,7 @@ public class PopNSwap : MonoBehaviour {
         	//show doll
         	if(_currentProgress == 7) {
         		_selfieDollObject.transform.parent.gameObject.SetActive(true);
-        		_selfieDollObject.transform.localRotation = new Quaternion(0,0,0,0);
+        		_selfieDollObject.transform.localRotation = Quaternion.identity;
         		_selfieDollObject.transform.localScale = new Vector3(1,1,1);
         		_selfieDollObject.transform.parent.localPosition =  new Vector3(0, 0, _selfieDollObject.transform.localPosition.z);
         		_moveDollObject.SetActive(true);
@@ -498,7 +498,7 @@ public class PopNSwap : MonoBehaviour {
 				        Vector2 localPoint;
 						RectTransformUtility.ScreenPointToLocalPointInRectangle(_canvas.transform as RectTransform, Input.GetTouch(0).position, _canvas.worldCamera, out localPoint);
 
-						if(RectTransformUtility.RectangleContainsScreenPoint(_selfieDollObject.GetComponent<RectTransform>(), localPoint)) {
+						if(RectTransformUtility.RectangleContainsScreenPoint(_selfieDollObject.GetComponent<RectTransform>(), Input.GetTouch(0).position, _canvas.worldCamera)) {
 							_moveDoll = true;
 						}
 			        }
@@ -530,14 +530,14 @@ public class PopNSwap : MonoBehaviour {
 						 Vector2 localPoint;
 						RectTransformUtility.ScreenPointToLocalPointInRectangle(_canvas.transform as RectTransform, Input.GetTouch(0).position, _canvas.worldCamera, out localPoint);
 
-						if(RectTransformUtility.RectangleContainsScreenPoint(_selfieDoll_pic_hair.GetComponent<RectTransform>(), localPoint)) {
+						if(RectTransformUtility.RectangleContainsScreenPoint(_selfieDoll_pic_hair.GetComponent<RectTransform>(), Input.GetTouch(0).position, _canvas.worldCamera)) {
 							_scaleDoll = true;
 						}
 					}
 
 
 
-					if(Input.GetTouch(0).phase == TouchPhase.Moved || (Input.GetTouch(1).phase == TouchPhase.Moved && _scaleDoll)) {
+					if((Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved) && _scaleDoll) {
 						 Touch input1 = Input.GetTouch(0);
 						 Touch input2 = Input.GetTouch(1);
 			 
@@ -971,9 +971,9 @@ public class PopNSwap : MonoBehaviour {
 				}
 				else if(aspectRatio == 58) {
 					Debug.Log("5");
-					_imageSize.width = 960;
-					_imageSize.height = 640;
-					TextureScale.Bilinear(_image, 960, 640);
+					_imageSize.width = 640;
+					_imageSize.height = 960;
+					TextureScale.Bilinear(_image, 640, 960);
 				}
 				//default
 				else {
@@ -1033,6 +1033,10 @@ public class PopNSwap : MonoBehaviour {
      else
      {
         Debug.Log("Image save to gallery failed");
+        _saveToPhotosBtn.SetActive(true);
+        _cancelBtn2.SetActive(true);
+        _moveDollObject.SetActive(true);
+        _animating = false;
      }
     }
 

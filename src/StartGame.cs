@@ -122,6 +122,7 @@ public class StartGame : MonoBehaviour
                 break;
             }else if (entry.Key == AN_ManifestPermission.WRITE_EXTERNAL_STORAGE && entry.Value == AN_PermissionState.PERMISSION_DENIED)
             {
+                onDialogClose(AndroidDialogResult.NO);
                 break;
             }
         }

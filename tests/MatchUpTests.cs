@@ -131,6 +131,18 @@ public class MatchUpTests
 	}
 
 	[Fact]
+	public void EscapeFromAWrongMatchThenFromLevelSelectionStartsNoRound()
+	{
+		using (Play play = levels())
+		{
+			playRound(play, 1, new[] { false, true, true });
+			play.run("key escape", "key escape", "wait 2");
+			Assert.True(play.shown("levelSelection/levelBtns"));
+			Assert.False(play.shown("MatchUp/timer"));
+		}
+	}
+
+	[Fact]
 	public void AdClickedAfterTheBadgesScreenWaitsForTheGate()
 	{
 		using (Play play = levels())

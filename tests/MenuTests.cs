@@ -15,6 +15,9 @@ public class MenuTests
 			Assert.Equal("0", play.value("firstRun"));
 			play.run("send Menu onButtonPressed 1", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9");
 			Assert.True(Host.find<Menu>().GetComponent<Animator>().bools["TutMatchupEnd"]);
+			Host.find<Menu>().GetComponent<Animator>().bools.Clear();
+			play.run("send Menu onButtonPressed 8", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9", "send Menu onButtonPressed 9");
+			Assert.True(Host.find<Menu>().GetComponent<Animator>().bools["TutMatchupEnd"]);
 			play.run("send Menu onButtonPressed 1", "wait 0.1");
 			Assert.Equal(2, Engine.currentScene);
 			Assert.Equal(Scene.Gallery, Main.getInstnace().getCurrentScene());

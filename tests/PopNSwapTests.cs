@@ -141,6 +141,7 @@ public class PopNSwapTests
 	[InlineData(2560, 1440, 1920, 1080)]
 	[InlineData(1536, 2048, 1536, 2048)]
 	[InlineData(4000, 3000, 2048, 1536)]
+	[InlineData(2320, 4000, 640, 960)]
 	public void SelfiePhotoIsScaledByItsAspect(int width, int height, int scaledWidth, int scaledHeight)
 	{
 		using (Play play = maker())
@@ -172,13 +173,13 @@ public class PopNSwapTests
 			Quaternion turned = doll.localRotation;
 			play.run("wait 0.1");
 			Assert.Equal(turned, doll.localRotation);
-			play.run("touch began 0 0", "touch moved 50 60", "touch ended 50 60");
-			Assert.Equal(50, doll.parent.position.x);
-			play.run("touch began 50 60 began 100 60", "touch moved 50 60 moved 300 60");
+			play.run("touch began 480 320", "touch moved 530 380", "touch ended 530 380");
+			Assert.Equal(530, doll.parent.position.x);
+			play.run("touch began 530 380 began 580 380", "touch moved 530 380 moved 780 380");
 			Assert.Equal(1.3f, doll.localScale.x);
-			play.run("touch moved 50 60 moved 60 60");
+			play.run("touch moved 530 380 moved 540 380");
 			Assert.Equal(0.7f, doll.localScale.x);
-			play.run("touch ended 50 60 ended 60 60", "send PopNSwap onButtonPressed 13");
+			play.run("touch ended 530 380 ended 540 380", "send PopNSwap onButtonPressed 13");
 			Assert.Equal("You and Ann!", play.text("PopNSwap/moveDollText"));
 			play.run("send PopNSwap onButtonPressed 14");
 			Assert.Single(Directory.GetFiles(Path.Combine(play.folder, "gallery")));
@@ -229,6 +230,9 @@ public class PopNSwapTests
 				"send PopNSwap onButtonPressed 13", "send PopNSwap onButtonPressed 14", "wait 2.5");
 			Assert.Contains("Image save to gallery failed", play.printed);
 			Assert.Equal(1, Main.getInstnace().getStars());
+			Assert.True(play.shown("PopNSwap/saveToPhotosBtn"));
+			play.run("key escape");
+			Assert.True(play.shown("PopNSwap/selfieParentObject"));
 		}
 	}
 }

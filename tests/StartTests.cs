@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,7 +34,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TheCopyIsMadeOnceSoSavedChangesSurviveARestart()
+	public void TheCopyIsMadeOnceSoSavedChangesSurviveARestartButAnEmptyCopyIsMadeAgain()
 	{
 		using (Play play = new Play())
 		{
@@ -43,6 +44,9 @@ public class StartTests
 			Assert.False(Main.getInstnace().getFirstRun());
 			Assert.Equal(1, Main.getInstnace().getMixieCollection().First(m => m.name == "Dolly 3").haveIt);
 			Assert.DoesNotContain("Database written", play.printed);
+			File.WriteAllBytes(Path.Combine(play.folder, "mixie.db"), new byte[0]);
+			play.start();
+			Assert.Equal(45, Main.getInstnace().getMixieCollection().Count);
 		}
 	}
 
@@ -83,7 +87,7 @@ public class StartTests
 	[Theory]
 	[InlineData("answer yes, answer grant", 1)]
 	[InlineData("answer no", 1)]
-	[InlineData("answer yes, answer deny", 0)]
+	[InlineData("answer yes, answer deny", 1)]
 	public void ThePermissionStepLeadsToTheIntroOrStays(string answers, int scene)
 	{
 		using (Play play = new Play())
