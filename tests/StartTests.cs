@@ -85,16 +85,16 @@ public class StartTests
 	}
 
 	[Theory]
-	[InlineData("answer yes, answer grant", 1)]
-	[InlineData("answer no", 1)]
-	[InlineData("answer yes, answer deny", 1)]
-	public void ThePermissionStepLeadsToTheIntroOrStays(string answers, int scene)
+	[InlineData("answer yes, answer grant")]
+	[InlineData("answer no")]
+	[InlineData("answer yes, answer deny")]
+	public void ThePermissionStepLeadsToTheIntroOrStays(string answers)
 	{
 		using (Play play = new Play())
 		{
 			play.toMenu(answers);
-			Assert.Equal(scene, Engine.currentScene);
-			Assert.Equal(scene == 1, play.printed.Contains("custom callback fired!!!!!!!!"));
+			Assert.Equal(1, Engine.currentScene);
+			Assert.Contains("custom callback fired!!!!!!!!", play.printed);
 			play.start();
 			play.run("wait 5");
 			Assert.Equal(answers.EndsWith("grant"), Engine.currentScene == 1);
