@@ -475,16 +475,16 @@ public class Collection : MonoBehaviour
                 collectionDoll.transform.localPosition = new Vector3(0, 0, 0);
 
                 // DOLL
-                collectionDoll.transform.FindChild("Hair").gameObject.GetComponent<Image>().sprite = (Sprite) Resources.Load<Sprite>(_currentDollList[count].hair_id); ;
-                collectionDoll.transform.FindChild("Body").gameObject.GetComponent<Image>().sprite = (Sprite) Resources.Load<Sprite>(_currentDollList[count].body_id);
-                collectionDoll.transform.FindChild("Outfit").gameObject.GetComponent<Image>().sprite = (Sprite) Resources.Load<Sprite>(_currentDollList[count].outfit_id); ;
+                collectionDoll.transform.FindChild("Hair").gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(_currentDollList[count].hair_id);
+                collectionDoll.transform.FindChild("Body").gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(_currentDollList[count].body_id);
+                collectionDoll.transform.FindChild("Outfit").gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(_currentDollList[count].outfit_id);
 
                 // DOLL BEHIND FRAME - HIDE
                 childButton.GetComponent<Image>().enabled = false;
             }
             else
             {
-                childButton.GetComponent<Image>().sprite = (Sprite)Resources.Load<Sprite>(_currentDollList[count].fullImage);
+                childButton.GetComponent<Image>().sprite = Resources.Load<Sprite>(_currentDollList[count].fullImage);
             }
 
             Transform banner = childButton.transform.FindChild("NameBanner");
@@ -639,7 +639,7 @@ public class Collection : MonoBehaviour
         
         // SET UP _currentDollBioObject CATEGORY IMAGE
         _currentDollBioObject.transform.Find("Doll").gameObject.SetActive(true);
-        _currentDollBioObject.transform.Find("Doll").gameObject.GetComponent<Image>().sprite = (Sprite)Resources.Load<Sprite>(_currentDoll.fullImage);
+        _currentDollBioObject.transform.Find("Doll").gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(_currentDoll.fullImage);
 
         // SET UP USER DOLL IMAGE
         _userDollGameObject.SetActive(false);
@@ -691,7 +691,7 @@ public class Collection : MonoBehaviour
                 // THIS SHOULD BE CURRENT SCREEN
                 currentScreen = _scrollContent.GetComponent<HorizontalScrollSnap>().CurrentScreen();
 
-                _animationDoll.sprite = (Sprite)Resources.Load<Sprite>(_currentDoll.fullImage);
+                _animationDoll.sprite = Resources.Load<Sprite>(_currentDoll.fullImage);
                 _animationText.text = _currentDoll.name + Main.getInstnace().getText("collection-AddedToGallery");
                 Main.getInstnace().updateMixieCollection(0, 1, _currentDoll.name);
                 break;
@@ -703,7 +703,7 @@ public class Collection : MonoBehaviour
                 // THIS SHOULD BE CURRENT SCREEN
                 currentScreen = _scrollContent.GetComponent<HorizontalScrollSnap>().CurrentScreen();
 
-                _animationDoll.sprite = (Sprite)Resources.Load<Sprite>(_currentDoll.fullImage);
+                _animationDoll.sprite = Resources.Load<Sprite>(_currentDoll.fullImage);
                 _animationText.text = _currentDoll.name + Main.getInstnace().getText("collection-AddedToGallery");
                 Main.getInstnace().updateMixieCollection(1, 0, _currentDoll.name);
                 break;
@@ -714,7 +714,7 @@ public class Collection : MonoBehaviour
 
                 currentScreen = _scrollContent.GetComponent<HorizontalScrollSnap>().CurrentScreen();
 
-                _animationDoll.sprite = (Sprite)Resources.Load<Sprite>(_currentDoll.fullImage);
+                _animationDoll.sprite = Resources.Load<Sprite>(_currentDoll.fullImage);
                 _animationText.text = Main.getInstnace().getText("collection-removeGallery") + _currentDoll.name;
                 Main.getInstnace().updateMixieCollection(0, 0, _currentDoll.name);
                 break;

@@ -51,7 +51,7 @@ public class StartGame : MonoBehaviour
             _moviePlayed = true;
             // The trigger is added before play() so that moveiOver fires during this run. That
             // callback is where the scene change happens.
-            _movieClip.addTrigger(new System.Action<GAFInternal.Core.GAFBaseClip>(moveiOver), 120);
+            _movieClip.addTrigger(moveiOver, 120);
             _movieClip.play();
 
             _mixieMusic.Play();
@@ -94,7 +94,7 @@ public class StartGame : MonoBehaviour
                 Debug.Log("No button pressed");
                 _calvirelLogo.SetActive(false);
                 _moviePlayed = true;
-                _movieClip.addTrigger(new System.Action<GAFInternal.Core.GAFBaseClip>(moveiOver), 120);
+                _movieClip.addTrigger(moveiOver, 120);
                 _movieClip.play();
 
                 _mixieMusic.Play();
@@ -114,7 +114,7 @@ public class StartGame : MonoBehaviour
             {
                 _calvirelLogo.SetActive(false);
                 _moviePlayed = true;
-                _movieClip.addTrigger(new System.Action<GAFInternal.Core.GAFBaseClip>(moveiOver), 120);
+                _movieClip.addTrigger(moveiOver, 120);
                 _movieClip.play();
 
                 _mixieMusic.Play();
@@ -133,7 +133,7 @@ public class StartGame : MonoBehaviour
         Debug.Log("OnMessageClose: " + result.ToString());
         _calvirelLogo.SetActive(false);
         _moviePlayed = true;
-        _movieClip.addTrigger(new System.Action<GAFInternal.Core.GAFBaseClip>(moveiOver), 120);
+        _movieClip.addTrigger(moveiOver, 120);
         _movieClip.play();
 
         _mixieMusic.Play();
