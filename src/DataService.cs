@@ -76,36 +76,31 @@ public class DataService
 	public List<Mixie> retriveMixieData(string query, params object[] ps)
 	{
 		SQLiteCommand cmd = _connection.CreateCommand(query, ps);
-		List<Mixie> mixieData = cmd.ExecuteQuery<Mixie>();
-		return mixieData;
+		return cmd.ExecuteQuery<Mixie>();
 	}
 
 	public List<userMixie> retriveUserMixieData(string query, params object[] ps)
 	{
 		SQLiteCommand cmd = _connection.CreateCommand(query, ps);
-		List<userMixie> userMixieData = cmd.ExecuteQuery<userMixie>();
-		return userMixieData;
+		return cmd.ExecuteQuery<userMixie>();
 	}
 
 	public List<attitudeDataClass> retriveAttitudeData(string query, params object[] ps)
 	{
 		SQLiteCommand cmd = _connection.CreateCommand(query, ps);
-		List<attitudeDataClass> attititudeData = cmd.ExecuteQuery<attitudeDataClass>();
-		return attititudeData;
+		return cmd.ExecuteQuery<attitudeDataClass>();
 	}
 
 	public List<text> retriveGameText(string query, params object[] ps)
 	{
 		SQLiteCommand cmd = _connection.CreateCommand(query, ps);
-		List<text> gameText = cmd.ExecuteQuery<text>();
-		return gameText;
+		return cmd.ExecuteQuery<text>();
 	}
 
 	public List<gameData> retriveGameData(string query, params object[] ps)
 	{
 		SQLiteCommand cmd = _connection.CreateCommand(query, ps);
-		List<gameData> gameData = cmd.ExecuteQuery<gameData>();
-		return gameData;
+		return cmd.ExecuteQuery<gameData>();
 	}
 
 	public int updateGameData(gameData dataToUpdate)

@@ -235,8 +235,7 @@ public class EULAScrollerController : MonoBehaviour,IEnhancedScrollerDelegate {
 	/// nothing. Jumps use zero offsets and no tween.
 	/// </summary>
 	public void changePage(int id){
-		int _toID = id;
-		switch (_toID) {
+		switch (id) {
 		case 0:
 			myScroller.JumpToDataIndex (0, 0.0f, 0.0f, false);
 			break;

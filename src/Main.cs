@@ -238,7 +238,7 @@ public class Main : MonoBehaviour
         }
 
         // Update the database
-        int result = GameData.UpdateTableSingle(mixieToUpdate);
+        GameData.UpdateTableSingle(mixieToUpdate);
     }
 
     public void insertUserDoll(Mixie userDoll)

@@ -152,11 +152,9 @@ public class MatchUpScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 	/// Sets the scroller location.
 	/// </summary>
 	public void setScrollLocation(){
-		System.DateTime timenow = System.DateTime.Now;
-		System.Random rando = new System.Random(timenow.GetHashCode());
+		System.Random rando = new System.Random(System.DateTime.Now.GetHashCode());
 		int hole = rando.Next(1, _hairData.Count);
 		_hairScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
-		timenow = System.DateTime.Now;
 		rando = new System.Random(rando.Next());
 		hole = rando.Next(1, _bodyData.Count);
 		_bodyScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);

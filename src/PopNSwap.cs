@@ -370,9 +370,7 @@ public class PopNSwap : MonoBehaviour {
         		_rotateRightBtn.SetActive(true);
         		_rotateLeftBtn.SetActive(true);
 		        _mixieLogo.gameObject.SetActive(true);
-				string _doll_str = Main.getInstnace().getText("moveDoll");
-				_doll_str = _doll_str.Replace("$$", _userDoll.name);
-				_moveDollText.text =  _doll_str;
+				_moveDollText.text = Main.getInstnace().getText("moveDoll").Replace("$$", _userDoll.name);
         		_currentProgress = 8;
         	}
         	else {
@@ -383,9 +381,7 @@ public class PopNSwap : MonoBehaviour {
           		_saveToPhotosBtn.SetActive(true);
           		_rotateRightBtn.SetActive(false);
           		_rotateLeftBtn.SetActive(false);
-				string _doll_str = Main.getInstnace().getText("youAndDoll");
-				_doll_str = _doll_str.Replace("$$", _userDoll.name);
-				_moveDollText.text =  _doll_str;
+				_moveDollText.text = Main.getInstnace().getText("youAndDoll").Replace("$$", _userDoll.name);
 
         	}
 
