@@ -269,11 +269,11 @@ public class Main : MonoBehaviour
     {
         _stars ++;
 
-        gameData final = new gameData ();
-        final.key = "stars";
-        final.value = _stars.ToString ();
+        gameData data = new gameData ();
+        data.key = "stars";
+        data.value = _stars.ToString ();
 
-        GameData.updateGameData (final);
+        GameData.updateGameData (data);
 
         if (_stars != 0 && (_stars % 3 == 0) && _badges < 9)
         {
@@ -281,19 +281,19 @@ public class Main : MonoBehaviour
 
             _badges ++;
 
-            final.key = "badges";
-            final.value = _badges.ToString();
+            data.key = "badges";
+            data.value = _badges.ToString();
 
-            GameData.updateGameData(final);
+            GameData.updateGameData(data);
         }
         else if (_stars == 9)
         {
             _stars = 3;
 
-            final.key = "stars";
-            final.value = _stars.ToString();
+            data.key = "stars";
+            data.value = _stars.ToString();
 
-            GameData.updateGameData(final);
+            GameData.updateGameData(data);
         }
     }
 

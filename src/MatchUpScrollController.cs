@@ -153,14 +153,14 @@ public class MatchUpScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 	/// </summary>
 	public void setScrollLocation(){
 		System.Random rando = new System.Random(System.DateTime.Now.GetHashCode());
-		int hole = rando.Next(1, _hairData.Count);
-		_hairScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
+		int dataIndex = rando.Next(1, _hairData.Count);
+		_hairScroller.JumpToDataIndex(dataIndex,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
 		rando = new System.Random(rando.Next());
-		hole = rando.Next(1, _bodyData.Count);
-		_bodyScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
+		dataIndex = rando.Next(1, _bodyData.Count);
+		_bodyScroller.JumpToDataIndex(dataIndex,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
 		rando = new System.Random(rando.Next());
-		hole = rando.Next(1, _outfitData.Count);
-		_outfitScroller.JumpToDataIndex(hole,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
+		dataIndex = rando.Next(1, _outfitData.Count);
+		_outfitScroller.JumpToDataIndex(dataIndex,0.0f,0.0f,false,EnhancedScroller.TweenType.immediate);
 	}//end of setScrollLocation
 	 
 

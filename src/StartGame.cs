@@ -41,9 +41,9 @@ public class StartGame : MonoBehaviour
         _mixieMusic.volume = PlayerPrefs.GetFloat("volume", 1.0f);
         if (!PermissionsManager.IsPermissionGranted(AN_ManifestPermission.WRITE_EXTERNAL_STORAGE))
         {
-            AndroidDialog Demo = AndroidDialog.Create("Permissions Required", "Access to your camera is needed for the My Mini MixieQ's selfie feature. Don’t worry, you can adjust your device settings at any time! Have fun!");
+            AndroidDialog dialog = AndroidDialog.Create("Permissions Required", "Access to your camera is needed for the My Mini MixieQ's selfie feature. Don’t worry, you can adjust your device settings at any time! Have fun!");
             // The intro does not start here. It waits for the dialog result in onDialogClose.
-            Demo.ActionComplete += onDialogClose;
+            dialog.ActionComplete += onDialogClose;
         }
         else
         {
